@@ -1,0 +1,6 @@
+namespace RelaxWithCoolEffects
+{
+    public partial class App : System.Windows.Application
+    {
+    }
+}
