@@ -169,8 +169,8 @@ namespace RelaxWithCoolEffects
                 {   // un-registered version!
                     if (AppPrimaryDefs.APPLICATION_NAME.Equals("Relax With These Cool Effects"))
                     {
-                        this.imagePreview.Width = 200;
-                        this.imagePreview.Height = 153;
+                        ucDraggableForAppsParam.Width = 200;
+                        ucDraggableForAppsParam.Height = 153;
                     }
                     else
                     {

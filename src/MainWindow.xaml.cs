@@ -235,7 +235,7 @@ namespace RelaxWithCoolEffects {
                             }
                             catch
                             {
-                                this.clearWater = 15;
+                                this.clearWater = 254;
                             }
                         }
 
@@ -1047,7 +1047,7 @@ namespace RelaxWithCoolEffects {
             // sharing one identifier go together. Copy controls are never in the candidate list.
             ucDraggableForApps tmpUC = (ucDraggableForApps)source;
             List<ucDraggableForApps> ucToDelete = new List<ucDraggableForApps>();
-            List<ucDraggableForApps> ucToPreserveList = this.GetListOfUcDraggablesInThisCanvas(this.canvas1);
+            List<ucDraggableForApps> ucToPreserveList = this.GetListOfUcDraggablesInThisCanvas(this.canvasTop);
             string valueToCompare = tmpUC.ObjectToStoreThirdValue.ToString();
             foreach (var UCx in ucToPreserveList)
             {

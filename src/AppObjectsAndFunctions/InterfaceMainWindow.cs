@@ -11,5 +11,7 @@ namespace AppObjectsAndFunctions {
         //--------------------------------
         bool Activate();
         //--------------------------------
+        void MouseMovedInPictureBox(object mouseMovedInThisUcDraggableForApps);
+        //--------------------------------
     }
 }
