@@ -22,27 +22,7 @@ namespace AppObjectsAndFunctions
         /// </summary>
         public Bitmap BuildMeasurementBitmapForX(int width, int height, int offset)
         {
-            var bitmap = new Bitmap(width, height);
-            using (Graphics graphics = Graphics.FromImage(bitmap))
-            using (var font = new Font(System.Drawing.FontFamily.GenericSansSerif, 6))
-            {
-                graphics.Clear(System.Drawing.Color.WhiteSmoke);
-                for (int x = 0; x < width; x++)
-                {
-                    int boardUnit = x + offset;
-                    if (boardUnit % 100 == 0)
-                    {
-                        graphics.DrawLine(Pens.Black, x, 0, x, height - 1);
-                        graphics.DrawString(boardUnit.ToString(), font, System.Drawing.Brushes.Black, x + 1, 0);
-                    }
-                    else if (boardUnit % 10 == 0)
-                    {
-                        graphics.DrawLine(Pens.Black, x, height * 3 / 4, x, height - 1);
-                    }
-                }
-            }
-
-            return bitmap;
+            return this.BuildMeasurementBitmap(width, height, offset, true);
         }
 
         //--------------------------------
@@ -51,22 +31,46 @@ namespace AppObjectsAndFunctions
         /// </summary>
         public Bitmap BuildMeasurementBitmapForY(int width, int height, int offset)
         {
+            return this.BuildMeasurementBitmap(width, height, offset, false);
+        }
+
+        //--------------------------------
+        private Bitmap BuildMeasurementBitmap(int width, int height, int offset, bool alongX)
+        {
             var bitmap = new Bitmap(width, height);
+            int length = alongX ? width : height;
+            int thickness = alongX ? height : width;
             using (Graphics graphics = Graphics.FromImage(bitmap))
             using (var font = new Font(System.Drawing.FontFamily.GenericSansSerif, 6))
             {
                 graphics.Clear(System.Drawing.Color.WhiteSmoke);
-                for (int y = 0; y < height; y++)
+                for (int place = 0; place < length; place++)
                 {
-                    int boardUnit = y + offset;
+                    // A long tick crosses the whole strip and has its number; a short one crosses
+                    // the last quarter.
+                    int boardUnit = place + offset;
+                    int tickStart;
                     if (boardUnit % 100 == 0)
                     {
-                        graphics.DrawLine(Pens.Black, 0, y, width - 1, y);
-                        graphics.DrawString(boardUnit.ToString(), font, System.Drawing.Brushes.Black, 0, y + 1);
+                        tickStart = 0;
+                        graphics.DrawString(boardUnit.ToString(), font, System.Drawing.Brushes.Black, alongX ? place + 1 : 0, alongX ? 0 : place + 1);
                     }
                     else if (boardUnit % 10 == 0)
                     {
-                        graphics.DrawLine(Pens.Black, width * 3 / 4, y, width - 1, y);
+                        tickStart = thickness * 3 / 4;
+                    }
+                    else
+                    {
+                        continue;
+                    }
+
+                    if (alongX)
+                    {
+                        graphics.DrawLine(Pens.Black, place, tickStart, place, thickness - 1);
+                    }
+                    else
+                    {
+                        graphics.DrawLine(Pens.Black, tickStart, place, thickness - 1, place);
                     }
                 }
             }
