@@ -748,7 +748,7 @@ namespace AppObjectsAndFunctions
 
         //--------------------------------
         /// <summary>
-        /// Stops the frames, calms the water, takes the picture out of the queue and shows the
+        /// Stops the frames, takes the picture out of the queue and shows the
         /// untouched picture again.
         /// </summary>
         private void StopWaterEffect()
@@ -759,8 +759,6 @@ namespace AppObjectsAndFunctions
             }
 
             this.waterTimer.Stop();
-            Array.Clear(this.currentWater, 0, this.currentWater.Length);
-            Array.Clear(this.previousWater, 0, this.previousWater.Length);
             AppCurrentContext.GetInstance().NormalImageQueue.Remove(this);
             this.image1.Source = this.copyOfImageSource;
         }
