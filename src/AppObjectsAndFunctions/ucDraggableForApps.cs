@@ -710,7 +710,8 @@ namespace AppObjectsAndFunctions
 
         //--------------------------------
         /// <summary>
-        /// Each pixel is the untouched pixel shifted by the water's slope there, kept inside the
+        /// Each pixel is the untouched pixel shifted by the water's slope there, scaled down by 8
+        /// so that a drop's rim bends the picture rather than scrambling it, kept inside the
         /// picture, and fogged by how clear the water is.
         /// </summary>
         private void DrawTheWaterFrame()
@@ -729,8 +730,8 @@ namespace AppObjectsAndFunctions
                     int shiftY = 0;
                     if ((x > 0) && (x < width - 1) && (y > 0) && (y < height - 1))
                     {
-                        shiftX = (this.currentWater[i - 1] - this.currentWater[i + 1]) * displacement;
-                        shiftY = (this.currentWater[i - width] - this.currentWater[i + width]) * displacement;
+                        shiftX = ((this.currentWater[i - 1] - this.currentWater[i + 1]) >> 3) * displacement;
+                        shiftY = ((this.currentWater[i - width] - this.currentWater[i + width]) >> 3) * displacement;
                     }
 
                     int sourceX = Math.Min(width - 1, Math.Max(0, x + shiftX));
