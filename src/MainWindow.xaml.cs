@@ -1181,13 +1181,15 @@ namespace RelaxWithCoolEffects {
         public void ShowActionLabel(AppObjectsAndFunctions.ucDraggableForApps uc, string message, int moveTop, int waitPeriod)
         {
             // enterShowActionLabel stays 0 while a label is fading. A call arriving during that
-            // time skips the label entirely. The finally always puts the flag back to 1.
+            // time skips the label entirely. Only the call that set it to 0 puts it back to 1.
+            bool thisCallShowsTheLabel = false;
             try
             {
                 //------------ showActionLabel = 1 means only one
                 if (this.enterShowActionLabel == 1)
                 {
                     this.enterShowActionLabel = 0;
+                    thisCallShowsTheLabel = true;
 
                     // With ShowActionLabel off in AppCurrentContext, nothing is drawn and the call
                     // returns at once.
@@ -1249,7 +1251,10 @@ namespace RelaxWithCoolEffects {
             }
             finally
             {
-                this.enterShowActionLabel = 1;
+                if (thisCallShowsTheLabel)
+                {
+                    this.enterShowActionLabel = 1;
+                }
             }
         }
 
