@@ -119,7 +119,7 @@ namespace RelaxWithCoolEffects {
 
 
 
-                var tmpg = AppPrimaryCurrentContext.GetInstance().WorkingFolder;
+                var workingFolder = AppPrimaryCurrentContext.GetInstance().WorkingFolder;
 
 
                 //-----------------------------------------
@@ -136,14 +136,14 @@ namespace RelaxWithCoolEffects {
                 this.additionalWaterEffect = 0;
 
                 //-------------- opens the settings file --------------------------
-                String strFileLogSettings = AppDefs.FILES_APPLICATION_SETTINGS_FILE;
-                string filePathSettings = System.IO.Path.Combine(tmpg, strFileLogSettings);
+                String strFileSettings = AppDefs.FILES_APPLICATION_SETTINGS_FILE;
+                string filePathSettings = System.IO.Path.Combine(workingFolder, strFileSettings);
                 // Without a settings file only the defaults apply, and sound stays at whatever
                 // AppCurrentContext already holds.
                 if (File.Exists(filePathSettings))
                 {
-                    var tools = new AppStringOperations();
-                    var readSettingsHashTable = tools.ReadPropertiesFromFileInHashTable(filePathSettings, AppDefs.FILES_APPLICATION_SETTINGS_FILE_SEPARATOR);
+                    var stringOperations = new AppStringOperations();
+                    var readSettingsHashTable = stringOperations.ReadPropertiesFromFileInHashTable(filePathSettings, AppDefs.FILES_APPLICATION_SETTINGS_FILE_SEPARATOR);
                     if (readSettingsHashTable != null)
                     {
                         //-----------------------------------------
@@ -1134,14 +1134,14 @@ namespace RelaxWithCoolEffects {
         }
 
         //-----------------------------------------------
-        public void MouseMovedInPictureBox(object mouseMovedInThiisUcDraggableForApps)
+        public void MouseMovedInPictureBox(object mouseMovedInThisUcDraggableForApps)
         {
             //--------------------------------
             try
             {
                 // Hovering over a picture also makes it the selected one, so keys act on the last
                 // picture under the mouse as well as the last one clicked.
-                this.lastUcClicked = (ucDraggableForApps)mouseMovedInThiisUcDraggableForApps;
+                this.lastUcClicked = (ucDraggableForApps)mouseMovedInThisUcDraggableForApps;
                 // Sound plays only in the licensed edition with sounds on; the license key itself
                 // is not checked here.
                 if ((AppPrimaryDefs.APPLICATION_NAME.Equals("Relax With These Cool Effects")) && (AppCurrentContext.GetInstance().SoundActivated == true) && (this.lastUcClicked != null))
@@ -1403,8 +1403,8 @@ namespace RelaxWithCoolEffects {
                     System.Windows.Media.Imaging.BitmapSource bitmapSource = Clipboard.GetImage();
                     if (bitmapSource != null)
                     {
-                        var tmpBCPM = new AppClipboardManager();
-                        BitmapImage bitmapImage1 = tmpBCPM.GetGetImageFromClipboard();
+                        var clipboardManager = new AppClipboardManager();
+                        BitmapImage bitmapImage1 = clipboardManager.GetImageFromClipboard();
 
                         //-----------
                         this.guid = System.Guid.NewGuid().ToString();

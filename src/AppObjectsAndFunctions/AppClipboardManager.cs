@@ -12,7 +12,7 @@ namespace AppObjectsAndFunctions
         /// <summary>
         /// The Clipboard's image as a BitmapImage that no longer needs the Clipboard.
         /// </summary>
-        public BitmapImage GetGetImageFromClipboard()
+        public BitmapImage GetImageFromClipboard()
         {
             return new AppBitmapOperations().GetBitmapImageFromBitmapSource(Clipboard.GetImage());
         }
