@@ -29,7 +29,6 @@ namespace RelaxWithCoolEffects {
         //----------------------------------------------------------------------------
         private double canvasWidth;
         private double canvasHeight;
-        private bool tmpBoolShowCoordinates = true;
         private string guid;
         //------------------------------------------
 
